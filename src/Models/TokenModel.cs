@@ -1,0 +1,7 @@
+namespace HBClient.Models
+{
+    public class TokenModel
+    {
+        public string token { get; set; }
+    }
+}
