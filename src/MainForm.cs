@@ -623,7 +623,7 @@ namespace HBClient
             
             Invoke(new MethodInvoker(() =>
             {
-                richTextBox_server_message.Text = $"{message}\r" + richTextBox_server_message.Text;
+                richTextBox_server_message.Text = $"{message}\n" + richTextBox_server_message.Text;
             }));
         }
 
