@@ -41,6 +41,7 @@ namespace HBClient
             if (IsAppRunning("a9c34a364b324e64a504bbb74329a92d"))
             {
                 IsAppExit = true;
+                notifyIcon1.Visible = false;
                 Close();
             }
         }
