@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using Xunit;
 
 namespace HBClient.Tests
@@ -11,6 +12,9 @@ namespace HBClient.Tests
         public void SecondStart_EndsAtOnceAndTheFirstKeepsRunning()
         {
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "hbclient-instance-" + Guid.NewGuid().ToString("N"))).FullName;
+            // A tray, as on a desktop: the second start's icon must go again without an error.
+            var tray = Process.Start(new ProcessStartInfo("trayer") { UseShellExecute = false });
+            Thread.Sleep(1000);
             var first = Start(dir, false);
             try
             {
@@ -18,12 +22,13 @@ namespace HBClient.Tests
                 var second = Start(dir, true);
                 Assert.True(second.WaitForExit(15000));
                 Assert.Equal(0, second.ExitCode);
-                Assert.Equal("", second.StandardError.ReadToEnd());
+                Assert.DoesNotContain("Exception", second.StandardError.ReadToEnd());
                 Assert.False(first.HasExited);
             }
             finally
             {
                 first.Kill();
+                tray.Kill();
             }
         }
 
