@@ -99,7 +99,7 @@ namespace HBClient
                     {
                         var ws = new WebSocket(item.ws_endpoint);
                         ws.SslConfiguration.EnabledSslProtocols = SslProtocols.Tls12;
-                        ws.SslConfiguration.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => { return true; };
+                        ws.SslConfiguration.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => { return errors == SslPolicyErrors.None; };
 
                         TcpClient client = null;
                         NetworkStream stream = null;
@@ -281,7 +281,7 @@ namespace HBClient
                 {
                     var ws = new WebSocket(item.ws_endpoint);
                     ws.SslConfiguration.EnabledSslProtocols = SslProtocols.Tls12;
-                    ws.SslConfiguration.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => { return true; };
+                    ws.SslConfiguration.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => { return errors == SslPolicyErrors.None; };
 
                     TcpClient client = null;
                     NetworkStream stream = null;

@@ -2,7 +2,8 @@
 // HTTP on 127.0.0.1:HTTP_PORT (default 3000): the REST API (GET /device, PUT /reports/:id), Socket.IO
 // (device.init, worklist.ping, worklist.update) and /test/* calls that play the server's side.
 // HTTPS on 127.0.0.1:WSS_PORT (default 3443): the HL7 WebSocket endpoints (any path), answering each
-// message with an HL7 ACK in an MLLP frame. The self-signed certificate is made with openssl when absent.
+// message with an HL7 ACK in an MLLP frame. The self-signed certificate for 127.0.0.1 is made with openssl when
+// absent; the program checks it, so Mono must trust it (README).
 const fs = require('fs');
 const path = require('path');
 const http = require('http');
@@ -114,7 +115,7 @@ const certFile = path.join(__dirname, 'cert.pem');
 const keyFile = path.join(__dirname, 'key.pem');
 if (!fs.existsSync(certFile) || !fs.existsSync(keyFile))
   execFileSync('openssl', ['req', '-x509', '-newkey', 'rsa:2048', '-nodes', '-keyout', keyFile, '-out', certFile,
-    '-days', '365', '-subj', `/CN=${HOST}`], { stdio: 'ignore' });
+    '-days', '365', '-subj', `/CN=${HOST}`, '-addext', `subjectAltName=IP:${HOST}`], { stdio: 'ignore' });
 const tlsServer = https.createServer({ cert: fs.readFileSync(certFile), key: fs.readFileSync(keyFile) });
 const wss = new WebSocketServer({ server: tlsServer });
 wss.on('connection', (ws, req) => {

@@ -19,7 +19,7 @@ namespace HBClient.Tests
     // It runs in a folder of its own, against the server's stand-in (stubs/server.js) started here.
     public class AppFixture : IDisposable
     {
-        public const int HttpPort = 3180, WssPort = 3543, ActivePort = 6181, PassivePort = 6182;
+        public const int HttpPort = 3180, WssPort = 3543, ActivePort = 6181, PassivePort = 6182, OtherNameActivePort = 6183, OtherNamePassivePort = 6184;
         public const string TokenA = "token-clinic-a", TokenB = "token-clinic-b";
         public static readonly string Api = $"http://127.0.0.1:{HttpPort}";
         public static readonly string RepoRoot = FindRepoRoot();
@@ -27,7 +27,7 @@ namespace HBClient.Tests
         public string WorkDir { get; }
         public MainForm Form { get; private set; }
         public Thread UiThread { get; }
-        public HttpClient Http { get; } = new HttpClient();
+        public HttpClient Http { get; }
         private readonly Process server;
 
         public AppFixture()
@@ -35,13 +35,19 @@ namespace HBClient.Tests
             WorkDir = Path.Combine(Path.GetTempPath(), "hbclient-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(WorkDir);
             Environment.SetEnvironmentVariable("TMPDIR", WorkDir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", WorkDir);
             Environment.CurrentDirectory = WorkDir;
+            Http = new HttpClient();
+            // Mono's thread pool starts with a thread a core, and each passive entry's accept loop holds one.
+            ThreadPool.SetMinThreads(16, 16);
 
             var start = new ProcessStartInfo("node", $"\"{Path.Combine(RepoRoot, "stubs", "server.js")}\"") { UseShellExecute = false };
             start.EnvironmentVariables["HTTP_PORT"] = HttpPort.ToString();
             start.EnvironmentVariables["WSS_PORT"] = WssPort.ToString();
             server = Process.Start(start);
             Assert.True(WaitFor(() => { try { Http.GetAsync(Api + "/device").Wait(); return true; } catch (Exception) { return false; } }, 20000), "stand-in did not start");
+            // The program checks the WebSocket endpoints' certificate: Mono trusts the stand-in's for this run only.
+            Process.Start("cert-sync", $"--quiet --user \"{Path.Combine(RepoRoot, "stubs", "cert.pem")}\"").WaitForExit();
 
             File.WriteAllText("config.json", JsonConvert.SerializeObject(new ConfigModel
             {
@@ -50,8 +56,16 @@ namespace HBClient.Tests
                 token = TokenA,
                 hl7_mllp = new Hl7MllpModel
                 {
-                    active = new List<Active> { new Active { desc = "Active", remote_server = $"127.0.0.1:{ActivePort}", ws_endpoint = $"wss://127.0.0.1:{WssPort}/hl7/active" } },
-                    passive = new List<Passive> { new Passive { desc = "Passive", listen_port = PassivePort.ToString(), ws_endpoint = $"wss://127.0.0.1:{WssPort}/hl7/passive" } }
+                    active = new List<Active>
+                    {
+                        new Active { desc = "Active", remote_server = $"127.0.0.1:{ActivePort}", ws_endpoint = $"wss://127.0.0.1:{WssPort}/hl7/active" },
+                        new Active { desc = "Active, other name", remote_server = $"127.0.0.1:{OtherNameActivePort}", ws_endpoint = $"wss://localhost:{WssPort}/hl7/active" }
+                    },
+                    passive = new List<Passive>
+                    {
+                        new Passive { desc = "Passive", listen_port = PassivePort.ToString(), ws_endpoint = $"wss://127.0.0.1:{WssPort}/hl7/passive" },
+                        new Passive { desc = "Passive, other name", listen_port = OtherNamePassivePort.ToString(), ws_endpoint = $"wss://localhost:{WssPort}/hl7/passive" }
+                    }
                 }
             }));
 

@@ -153,6 +153,16 @@ namespace HBClient.Tests
         }
 
         [Fact]
+        public void Hl7_EndpointWhoseCertificateIsForAnotherNameIsNotConnected()
+        {
+            foreach (var desc in new[] { "Active, other name", "Passive, other name" })
+            {
+                Assert.True(AppFixture.WaitFor(() => app.Log("hl7-console-").Contains($"[{desc}] WebSocket closed, trying to reconnect"), 10000));
+                Assert.DoesNotContain($"[{desc}] WebSocket connected", app.Log("hl7-console-"));
+            }
+        }
+
+        [Fact]
         public void Register_EmptyFieldIsRefusedAndTheDialogStays()
         {
             var config = File.ReadAllText(Path.Combine(app.WorkDir, "config.json"));
@@ -187,8 +197,7 @@ namespace HBClient.Tests
 
             var config = JsonConvert.DeserializeObject<ConfigModel>(File.ReadAllText(Path.Combine(app.WorkDir, "config.json")));
             Assert.Equal(new[] { AppFixture.Api, AppFixture.Api, AppFixture.TokenB }, new[] { config.api_base, config.socket_base, config.token });
-            Assert.Single(config.hl7_mllp.active);
-            Assert.Single(config.hl7_mllp.passive);
+            Assert.Equal(new[] { 2, 2 }, new[] { config.hl7_mllp.active.Count, config.hl7_mllp.passive.Count });
             Assert.True(AppFixture.WaitFor(() => app.Ui(() => app.Find<Label>(app.Form, "label_device_name_content").Text) == "X-Ray Room 2", 20000));
             Assert.True(AppFixture.WaitFor(() => Ping(AppFixture.TokenB, "as device B") == 1, 10000));
         }
