@@ -300,6 +300,7 @@ namespace HBClient
                             {
                                 client = listener.AcceptTcpClient();
                                 MagicHelper.PassiveSockets.Add(client);
+                                var connection = client;
 
                                 ShowMessage($"[{item.desc}] Client connected");
 
@@ -311,12 +312,12 @@ namespace HBClient
                                     var buffer = new byte[bufferSize];
                                     try
                                     {
-                                        stream = client.GetStream();
+                                        var connectionStream = connection.GetStream();
                                         using (var memoryStream = new MemoryStream())
                                         {
                                             while (true)
                                             {
-                                                int valuesCount = await stream.ReadAsync(buffer, 0, buffer.Length);
+                                                int valuesCount = await connectionStream.ReadAsync(buffer, 0, buffer.Length);
                                                 if(valuesCount == 0)
                                                 {
                                                     throw new Exception("File size over 100MB");
@@ -348,12 +349,16 @@ namespace HBClient
                                             } catch(Exception) {}
                                             
                                             if(ws != null && ws.IsAlive)
+                                            {
+                                                client = connection;
+                                                stream = connectionStream;
                                                 ws.Send(memoryStream.ToArray());
+                                            }
                                         }
                                     }
                                     catch (Exception ex)
                                     {
-                                        client.Close();
+                                        connection.Close();
                                         log($"hl7-error-{DateTime.Now:yyyyMMdd-HH}.txt", $"Passive task run Exception:{ex.StackTrace}");
                                         Console.WriteLine("Get Exception. error" + ex.StackTrace);
                                     }

@@ -127,6 +127,24 @@ namespace HBClient.Tests
         }
 
         [Fact]
+        public void Hl7Passive_TwoDevicesConnectedAtOnceGetEachTheirAck()
+        {
+            using (var first = new TcpClient("127.0.0.1", AppFixture.PassivePort))
+            using (var second = new TcpClient("127.0.0.1", AppFixture.PassivePort))
+            {
+                Thread.Sleep(300);
+                foreach (var (client, id) in new[] { (first, "P-3"), (second, "P-4") })
+                {
+                    var message = Message(id);
+                    Write(client.GetStream(), message.Substring(0, 10));
+                    Thread.Sleep(300);
+                    Write(client.GetStream(), message.Substring(10));
+                    Assert.Contains($"MSA|AA|{id}\r", ReadMessage(client.GetStream()));
+                }
+            }
+        }
+
+        [Fact]
         public void Hl7Active_RelaysBothWays()
         {
             var listener = new TcpListener(IPAddress.Loopback, AppFixture.ActivePort);
@@ -229,14 +247,14 @@ namespace HBClient.Tests
 
         private static string ReadMessage(NetworkStream stream)
         {
-            stream.ReadTimeout = 10000;
             var text = "";
             var buffer = new byte[4096];
             while (!text.EndsWith("\x1c\r"))
             {
-                var count = stream.Read(buffer, 0, buffer.Length);
-                Assert.NotEqual(0, count);
-                text += Encoding.ASCII.GetString(buffer, 0, count);
+                var read = stream.ReadAsync(buffer, 0, buffer.Length);
+                Assert.True(read.Wait(10000), "no answer");
+                Assert.NotEqual(0, read.Result);
+                text += Encoding.ASCII.GetString(buffer, 0, read.Result);
             }
             return text;
         }
