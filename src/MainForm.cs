@@ -115,11 +115,15 @@ namespace HBClient
                                     // Create a TcpClient. Server IP + Port number
                                     if (parts.Length > 1)
                                     {
+                                        client?.Close();
                                         client = new TcpClient();
                                         client.Client.IOControl(IOControlCode.KeepAliveValues, GetKeepAliveData(), null);
                                         client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, true);
                                         client.Connect(parts[0], int.Parse(parts[1]));
-                                        MagicHelper.ActiveSockets.Add(client);
+                                        lock (locker)
+                                        {
+                                            MagicHelper.ActiveSockets.Add(client);
+                                        }
 
                                         ShowMessage($"[{item.desc}] Socket connected");
 
@@ -354,6 +358,8 @@ namespace HBClient
                                                 stream = connectionStream;
                                                 ws.Send(memoryStream.ToArray());
                                             }
+                                            else
+                                                connection.Close();
                                         }
                                     }
                                     catch (Exception ex)
