@@ -328,8 +328,8 @@ namespace HBClient
                                                 }
                                                 memoryStream.Write(buffer, 0, valuesCount);
 
-                                                var blub = memoryStream.ToArray();
-                                                if (blub.Length > 2 && blub[blub.Length - 2] == 0x1C && blub[blub.Length - 1] == 0x0D)
+                                                var received = memoryStream.ToArray();
+                                                if (received.Length > 2 && received[received.Length - 2] == 0x1C && received[received.Length - 1] == 0x0D)
                                                 {
                                                     break;
                                                 }
